@@ -1,0 +1,128 @@
+// Stand-in for the Google Mobile Ads (AdMob) SDK. No ad is fetched or shown: a loaded ad is ready,
+// showing one prints it and raises the SDK's events in order, and uses it up. A rewarded video
+// rewards 1 unless a test sets NextRewardAmount for the next one.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static void Initialize(string appId) => Debug.Log("[AdMob] initialized");
+    }
+
+    public enum AdPosition { Top, Bottom }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class BannerView
+    {
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+
+        // A loaded banner shows itself.
+        public void LoadAd(AdRequest request) => Show();
+        public void Show() => Debug.Log("[AdMob] banner shown");
+        public void Hide() => Debug.Log("[AdMob] banner hidden");
+        public void Destroy() => Debug.Log("[AdMob] banner removed");
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Debug.Log("[AdMob] interstitial shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy() => loaded = false;
+    }
+
+    public class RewardBasedVideoAd
+    {
+        static RewardBasedVideoAd instance;
+        bool loaded;
+
+        static RewardBasedVideoAd()
+        {
+            Engine.Restarted += () => { instance = null; NextRewardAmount = 1; };
+        }
+
+        /// <summary>The SDK's one shared instance (a new one for each start of the game).</summary>
+        public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
+
+        /// <summary>The reward of the next rewarded video shown; set by a test, then back to 1.</summary>
+        public static double NextRewardAmount = 1;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            double amount = NextRewardAmount;
+            NextRewardAmount = 1;
+            Debug.Log("[AdMob] rewarded video shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = "Continue", Amount = amount });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
