@@ -117,13 +117,14 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        // The object itself is always searched; its children only while active, unless asked.
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> found, bool isChild = false)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (isChild && !includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.components)
                 if (c is T t) found.Add(t);
             foreach (Transform child in go.transform.children)
-                Collect(child.gameObject, includeInactive, found);
+                Collect(child.gameObject, includeInactive, found, true);
         }
 
         public static GameObject Find(string name)
