@@ -605,16 +605,10 @@ public class GamePlay : MonoBehaviour
         while (time > 1 && !GameObject.FindGameObjectWithTag("UI").transform.Find("Complete").gameObject.activeInHierarchy)
         {
             time--;
-            
-            if ((time % 60) == 0)
-            {
-                minute--;
-            }
-            
 
-            // Above 60 the seconds part is time minus whole minutes, for example 75 - 60 = 15. At
-            // 60 or below, time itself is already the seconds value.
-            if (time > 60)
+            // From 60 up the seconds part is time minus whole minutes, for example 75 - 60 = 15.
+            // Below 60, time itself is already the seconds value.
+            if (time >= 60)
             {
                 if ((time - ((time / 60) * 60) > (9)))
                 {
@@ -634,6 +628,13 @@ public class GamePlay : MonoBehaviour
             {
                 TimeDisplay.text = "0" + minute + ":0" + time;
             }
+
+            // A whole minute is shown as "0M:00" before minute drops.
+            if ((time % 60) == 0)
+            {
+                minute--;
+            }
+
             // WaitForSeconds uses scaled time, so the countdown freezes while Pause has timeScale
             // at 0.
             yield return new WaitForSeconds(1);

@@ -149,7 +149,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { buildIndex = Engine.ActiveScene };
-        public static void LoadScene(int sceneBuildIndex) => Engine.QueueLoad(sceneBuildIndex, true).steps = 9;
+        public static void LoadScene(int sceneBuildIndex) => Engine.QueueLoad(sceneBuildIndex, true).steps = 45;
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.QueueLoad(sceneBuildIndex, true);
     }
 }
