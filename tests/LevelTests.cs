@@ -72,6 +72,7 @@ public class LevelTests : Player
         Assert.Equal("0/3", TextOf("HUD/CheckPointsPanel/CheckPoints"));
         Assert.True(Showing("Complete"));
         Assert.Equal("Unlocked", PlayerPrefs.GetString("LevelMedium2"));
+        Assert.Contains("[Heyzap] interstitial shown", Engine.Log);
 
         Do("click Next", "wait 1");
         Assert.Equal(0, Engine.ActiveScene);

@@ -48,11 +48,13 @@ namespace GoogleMobileAds.Api
         public void Destroy() => Debug.Log("[AdMob] banner removed");
     }
 
-    public class InterstitialAd
+    /// <summary>What interstitial and rewarded ads share: loading, and showing a loaded ad once.</summary>
+    public abstract class FullScreenAd
     {
+        readonly string kind;
         bool loaded;
 
-        public InterstitialAd(string adUnitId) { }
+        protected FullScreenAd(string kind) { this.kind = kind; }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -60,7 +62,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -72,18 +74,28 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Debug.Log("[AdMob] interstitial shown");
+            Debug.Log("[AdMob] " + kind + " shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+            Showing();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Destroy() => loaded = false;
+        protected virtual void Showing() { }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("interstitial") { }
+
+        public void LoadAd(AdRequest request) => Load();
+        public void Destroy() { }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         static RewardBasedVideoAd instance;
-        bool loaded;
+
+        RewardBasedVideoAd() : base("rewarded video") { }
 
         static RewardBasedVideoAd()
         {
@@ -96,33 +108,17 @@ namespace GoogleMobileAds.Api
         /// <summary>The reward of the next rewarded video shown; set by a test, then back to 1.</summary>
         public static double NextRewardAmount = 1;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public void LoadAd(AdRequest request, string adUnitId)
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
+
+        protected override void Showing()
         {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded() => loaded;
-
-        public void Show()
-        {
-            if (!loaded) return;
-            loaded = false;
             double amount = NextRewardAmount;
             NextRewardAmount = 1;
-            Debug.Log("[AdMob] rewarded video shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "Continue", Amount = amount });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }
