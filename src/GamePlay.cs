@@ -596,8 +596,7 @@ public class GamePlay : MonoBehaviour
     /// </summary>
     public IEnumerator LevelTimeDisplay(int time)
     {
-        // minute is taken once here and then only decremented when time lands on a multiple of 60.
-        // It is never recomputed from time.
+        // minute is taken again from time at each tick.
         int minute = time / 60;
         
         // The Complete check runs only once per tick, so a level finished mid-second is seen up to
@@ -605,6 +604,8 @@ public class GamePlay : MonoBehaviour
         while (time > 1 && !GameObject.FindGameObjectWithTag("UI").transform.Find("Complete").gameObject.activeInHierarchy)
         {
             time--;
+
+            minute = time / 60;
 
             // From 60 up the seconds part is time minus whole minutes, for example 75 - 60 = 15.
             // Below 60, time itself is already the seconds value.
@@ -628,13 +629,6 @@ public class GamePlay : MonoBehaviour
             {
                 TimeDisplay.text = "0" + minute + ":0" + time;
             }
-
-            // A whole minute is shown as "0M:00" before minute drops.
-            if ((time % 60) == 0)
-            {
-                minute--;
-            }
-
             // WaitForSeconds uses scaled time, so the countdown freezes while Pause has timeScale
             // at 0.
             yield return new WaitForSeconds(1);

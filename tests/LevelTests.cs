@@ -40,8 +40,9 @@ public class LevelTests : Player
     [Fact]
     public void TheTimerCountsDownAndRunningOutLocksTheCarAndFails()
     {
-        EnterLevel("Easy", 1);
-        WaitFor(() => TextOf("HUD/Timer") == "01:00", 35);
+        EnterLevel("Easy", 5);
+        Assert.StartsWith("01:5", TextOf("HUD/Timer"));
+        WaitFor(() => TextOf("HUD/Timer") == "01:00", 60);
         Do("wait 1");
         Assert.Equal("00:59", TextOf("HUD/Timer"));
         Do("wait 50");

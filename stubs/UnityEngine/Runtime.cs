@@ -61,7 +61,7 @@ namespace UnityEngine
     {
         /// <summary>Set by the host: the phone's connection.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string identifier { get; set; } = "com.example.drivinggame";
+        public static string identifier { get; set; } = "com.example.parkinggame";
 
         public static void OpenURL(string url) => Engine.Print("OpenURL: " + url);
 
