@@ -57,7 +57,7 @@ namespace UnityEngine
     public static class Physics
     {
         internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
