@@ -258,9 +258,9 @@ public static class Scenes
         Box(sensor, 3, 2, 4);
         sensor.AddComponent<Sensor>();
 
-        // The police car and the points it can show.
+        // The police car, standing at its first point, and the points it can show.
         Transform points = Make("PolicePoints").transform;
-        PoliceCar police = At(Make("PoliceCar"), 500, 500).AddComponent<PoliceCar>();
+        PoliceCar police = At(Make("PoliceCar"), 0, 80).AddComponent<PoliceCar>();
         police.objects = new[] { At(Make("Point1", points, false), 0, 80).transform, At(Make("Point2", points, false), -150, 0).transform, At(Make("Point3", points, false), 150, 300).transform };
 
         GameObject arrow = Make("Arrow");

@@ -633,6 +633,7 @@ public class MainBehaviours : MonoBehaviour
         else
         {
             DataLoader.Instance.ModeSelection.SetActive(true);
+            ModeSystem.instance.CheckStatus();
             PlayerPrefs.DeleteKey("ModeSelectionOn");
         }
     }

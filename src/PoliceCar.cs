@@ -16,12 +16,12 @@ public class PoliceCar : MonoBehaviour
     }
 
     /// <summary>
-    /// Activates the entry of objects nearest the player. objects must not be empty, since
-    /// objects[0] is read first.
+    /// Activates the entry of objects nearest the player. objects must not be empty, or nothing
+    /// is picked and SetActive throws.
     /// </summary>
     void Closest()
     {
-        dist = Vector3.Distance(transform.position, objects[0].position);
+        dist = Mathf.Infinity;
         for (int i = 0; i < objects.Length; i++)
         {
             float distance = Vector3.Distance(target.position, objects[i].position);

@@ -107,6 +107,11 @@ public class MenuTests : Player
         Assert.False(ButtonAt("ModeSelection/Career").interactable);
         Do("click Medium");
         Assert.Equal("Medium", PlayerPrefs.GetString("Mode"));
+
+        // Next in a level opens mode selection by itself, with the same locks.
+        Start("CareerMode", "Unlocked", "ModeSelectionOn", "Done");
+        Assert.True(ButtonAt("ModeSelection/Medium").interactable);
+        Assert.True(ButtonAt("ModeSelection/Career").interactable);
     }
 
     static bool[] Open(int count) => Enumerable.Range(1, count).Select(i => ButtonAt("LevelSelection/Grid/" + i).interactable).ToArray();

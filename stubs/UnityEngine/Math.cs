@@ -111,6 +111,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180);
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
