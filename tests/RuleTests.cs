@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Heyzap;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -78,9 +79,15 @@ public class RuleTests : Player
         Assert.Contains("[Unity Ads] rewardedVideo shown", Engine.Log);
         Assert.True(Showing("Fail"));
 
+        // Unity's placement is ready again after a show.
         Do("click Restart", "wait 1", "move 0 20", "fail", "click WatchAd");
-        Assert.Contains("[Heyzap] incentivized shown", Engine.Log);
+        Assert.Equal(2, Engine.Log.Count(line => line == "[Unity Ads] rewardedVideo shown"));
         Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(new Vector3(0, 0, 0), Car.transform.position);
+
+        Advertisement.NoFill = true;
+        Do("move 0 20", "fail", "click WatchAd");
+        Assert.Contains("[Heyzap] incentivized shown", Engine.Log);
         Assert.Equal(new Vector3(0, 0, 0), Car.transform.position);
 
         // Nothing is ready now: Heyzap only fetches, and the run neither goes on nor ends.

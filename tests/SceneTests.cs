@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,6 +17,7 @@ public class SceneTests : Player
         foreach (string ad in new[] { "[Heyzap] interstitial shown", "[Unity Ads] video shown", "[AdMob] interstitial shown", "[AdMob] interstitial shown" })
         {
             Engine.Log.Clear();
+            Advertisement.NoFill = ad.StartsWith("[AdMob]");
             Do("fail", "wait 6.1", "click Close");
             Assert.Equal(1, AdsShown());
             Assert.Contains(ad, Engine.Log);
@@ -115,11 +117,12 @@ public class SceneTests : Player
 
         RCC_CarControllerV3 car = Car.GetComponent<RCC_CarControllerV3>();
         RCC_DriverController driver = Car.GetComponent<RCC_DriverController>();
-        car.gasInput = 0.6f;
         car.changingGear = true;
-        Do("wait 0.1");
-        Assert.Equal(0.6f, driver.accelerateInput);
+        Do("press Gas", "wait 0.1");
+        Assert.Equal(1f, driver.accelerateInput);
         Assert.Equal(1f, driver.gearInput);
+        Do("release Gas", "wait 0.1");
+        Assert.Equal(0f, driver.accelerateInput);
         car.changingGear = false;
         Do("wait 0.1");
         Assert.InRange(driver.gearInput, 0.4f, 0.6f);

@@ -1,7 +1,7 @@
 // Stand-in for the Realistic Car Controller plug-in: the plug-in's part of the car
 // (RCC_CarControllerV3, whose game part is src/RCC_CarControllerV3.cs), its cameras, settings and
 // UI button. The car does not simulate driving: its speed is read from its Rigidbody, which the
-// host moves.
+// host moves, and its gas input from the "Gas" control. It has no gearbox.
 using UnityEngine;
 
 public partial class RCC_CarControllerV3 : MonoBehaviour
@@ -13,10 +13,17 @@ public partial class RCC_CarControllerV3 : MonoBehaviour
     public bool changingGear;
     /// <summary>Speed in km/h.</summary>
     public float speed;
+    RCC_UIController gasPedal;
+
+    void Start()
+    {
+        gasPedal = GameObject.FindGameObjectWithTag("GameController")?.transform.Find("Gas")?.GetComponent<RCC_UIController>();
+    }
 
     void Update()
     {
         speed = GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
+        gasInput = gasPedal != null && gasPedal.pressing ? 1f : 0f;
     }
 }
 
