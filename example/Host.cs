@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text;
+using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -101,7 +103,7 @@ public static class Host
         return null;
     }
 
-    /// <summary>The screen: every active panel with its buttons, texts and sliders, and the car.</summary>
+    /// <summary>The screen: every active panel with its buttons, texts and sliders, the car and its world.</summary>
     public static string Show()
     {
         StringBuilder screen = new StringBuilder();
@@ -115,7 +117,40 @@ public static class Host
             screen.AppendLine("Car at " + car.transform.position + " heading " + heading + ", " +
                 Math.Round(car.GetComponent<Rigidbody>().velocity.magnitude * 3.6f) + " km/h");
         }
+        World(screen);
         return screen.ToString();
+    }
+
+    static string Format(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
+
+    /// <summary>What the player sees of the world: traffic, camera, lights, police and scenery.</summary>
+    static void World(StringBuilder screen)
+    {
+        foreach (AI ai in Object.FindObjectsOfType<AI>()) screen.AppendLine(ai.gameObject.name + " at " + ai.transform.position);
+        if (GameObject.FindGameObjectWithTag("MainCamera") is GameObject cam)
+            screen.AppendLine("Camera at " + cam.transform.position + ", switch " + cam.GetComponent<RCC_Camera>().cameraSwitchCount);
+        else if ((GameObject.Find("DynamicCamera") ?? GameObject.Find("StaticCamera")) is GameObject menuCamera)
+            screen.AppendLine("Camera: " + menuCamera.name);
+        if (Object.FindObjectOfType<BrakeLight>() is BrakeLight brake)
+            screen.AppendLine("BrakeLight " + brake.GetComponent<Renderer>().sharedMaterial.GetColor("_ReflectColor"));
+        if (Object.FindObjectOfType<PoliceCar>() is PoliceCar police && police.objects.Any(point => point.gameObject.activeSelf))
+            screen.AppendLine("Police: " + string.Join(" ", police.objects.Where(point => point.gameObject.activeSelf).Select(point => point.name)));
+        if (GameObject.Find("PoliceIcon") is GameObject icon) screen.AppendLine("Police icon at " + icon.transform.position);
+        if (Object.FindObjectOfType<ArrowHighlight>() is ArrowHighlight arrow &&
+            arrow.GetComponentsInChildren<SpriteRenderer>(false).FirstOrDefault(piece => piece.color.Equals(Color.yellow)) is SpriteRenderer glow)
+            screen.AppendLine("Arrow glow: " + glow.name);
+        if (Object.FindObjectOfType<GifPlayer>() is GifPlayer gif) screen.AppendLine("Gif: " + gif._TargetScreen.sprite?.name);
+        if (Object.FindObjectOfType<SetLayer>() is SetLayer ground)
+        {
+            screen.AppendLine(GameObject.Find("Cones") ? "Cones shown" : "Cones gone");
+            screen.AppendLine("Skybox " + RenderSettings.skybox + ", " + ground.name + " layer " + ground.gameObject.layer);
+        }
+        if (Object.FindObjectOfType<RCC_DriverController>() is RCC_DriverController driver)
+        {
+            screen.AppendLine("Driver accelerate " + Format(driver.accelerateInput) + " gear " + Format(driver.gearInput) + " impact " + Format(driver.impactInput));
+            screen.AppendLine("Steering: " + (RCC_Settings.Instance.useSteeringWheelForSteering ? "wheel" : RCC_Settings.Instance.useAccelerometerForSteering ? "tilt" : "buttons"));
+        }
+        if (AudioListener.pause) screen.AppendLine("Audio paused");
     }
 
     static void Describe(Transform item, int depth, StringBuilder screen)
@@ -128,6 +163,8 @@ public static class Host
         if (button != null) line += button.interactable ? " [button]" : " [button, locked]";
         Text text = button != null ? item.Find("Text")?.GetComponent<Text>() : item.GetComponent<Text>();
         if (text != null && text.enabled) line += " \"" + text.text + "\"";
+        if (button != null && item.GetComponent<Image>()?.sprite is Sprite sprite) line += " {" + sprite.name + "}";
+        else if (text != null && text.font != null) line += " {" + text.font.name + "}";
         if (item.GetComponent<Slider>() is Slider slider) line += " [slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + slider.maxValue + "]";
         if (item.GetComponent<Toggle>() is Toggle toggle) line += toggle.isOn ? " [on]" : " [off]";
         if (item.GetComponent<RCC_UIController>() is RCC_UIController pedal) line += pedal.pressing ? " [held]" : " [control]";

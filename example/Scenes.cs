@@ -140,6 +140,7 @@ public static class Scenes
         data.SoundOff = new Sprite { name = "SoundOff" };
         Settings settings = manager.AddComponent<Settings>();
         settings.UseCarSelection = settings.UseModeSelection = settings.LockLevels = settings.UseTime = true;
+        settings.SingleSpriteMode = settings.SingleFontMode = true;
         settings.TotalLevels = 6;
         settings.SingleSprite = new Sprite { name = "SingleSprite" };
         settings.SingleFont = new Font { name = "SingleFont" };
@@ -282,7 +283,6 @@ public static class Scenes
         Transform selection = Make("SelectionObjects").transform;
         GameObject car = Make("PlayerCar", selection, true, "Player");
         car.AddComponent<Rigidbody>();
-        Box(car, 2, 1.5f, 4.5f, false);
         RCC_CarControllerV3 controller = car.AddComponent<RCC_CarControllerV3>();
         controller.chassis = Make("Chassis", car.transform);
         GameObject icon = Make("PoliceIcon", controller.chassis.transform, false);
@@ -293,7 +293,7 @@ public static class Scenes
         busted.enabled = false;
         busted.MapIcon = mapIcon;
         busted.LerpSpeed = 1;
-        Make("Colliders", car.transform);
+        Box(Make("Colliders", car.transform), 2, 1.5f, 4.5f, false);
         SafePoints safe = car.AddComponent<SafePoints>();
         safe.Parent = safePoints;
         safe.SafePoint = safePoint;
@@ -415,15 +415,14 @@ public static class Scenes
 
 /// <summary>
 /// Stands in for the Continue panel's countdown animation: it starts from its first frame each
-/// time the panel shows, and its event calls Counter.CounterFunction once a second.
+/// time the panel shows, and its event calls Counter.CounterFunction once a second. That is all
+/// it does: an animation sets no text's string, so the number, the label and Close stay as the
+/// scene and Counter leave them.
 /// </summary>
 public class CountdownAnimation : MonoBehaviour
 {
     void OnEnable()
     {
-        GetComponent<Text>().text = "5";
-        GetComponent<Text>().enabled = true;
-        transform.parent.Find("Close").GetComponent<Button>().interactable = false;
         StartCoroutine(Run());
     }
 

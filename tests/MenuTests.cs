@@ -167,9 +167,7 @@ public class MenuTests : Player
     [Fact]
     public void FakeLoadingSingleSpriteAndFontAndTheLevelEvent()
     {
-        Launch();
-        Settings.Instance.SingleSpriteMode = Settings.Instance.SingleFontMode = true;
-        Engine.Wait(0.1f);
+        Start();
         GameObject canvas = GameObject.FindGameObjectWithTag("UI");
         // The sound button shows the sound state instead.
         Assert.All(canvas.GetComponentsInChildren<Button>(true).Where(b => b.name != "Sound"), b => Assert.Same(Settings.Instance.SingleSprite, b.GetComponent<Image>().sprite));

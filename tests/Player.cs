@@ -18,16 +18,11 @@ public abstract class Player : IDisposable
     readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 
     /// <summary>A new start of the game, with the given keys saved by an earlier one.</summary>
-    protected void Launch(params string[] saved)
+    protected void Start(params string[] saved)
     {
         Host.Start(prefs);
         for (int i = 0; i + 1 < saved.Length; i += 2) PlayerPrefs.SetString(saved[i], saved[i + 1]);
         if (saved.Length > 0) Host.Start(prefs);
-    }
-
-    protected void Start(params string[] saved)
-    {
-        Launch(saved);
         Engine.Wait(0.1f);
     }
 

@@ -47,11 +47,19 @@ namespace UnityEngine
         /// <summary>The first component of type T on an active object, disabled ones included.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        /// <summary>Every component of type T on an active object, disabled ones included.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
             foreach (GameObject go in Engine.Objects())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is T t) return t;
-            return null;
+                        if (c is T t) found.Add(t);
+            return found.ToArray();
         }
     }
 
