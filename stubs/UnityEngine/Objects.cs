@@ -110,11 +110,9 @@ namespace UnityEngine
             return default;
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
+            T[] found = GetComponentsInChildren<T>(false);
             return found.Length > 0 ? found[0] : default;
         }
 

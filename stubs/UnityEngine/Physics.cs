@@ -11,7 +11,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -21,16 +21,14 @@ namespace UnityEngine
             }
         }
 
-        internal virtual Vector3 Center => transform.position;
+        internal Vector3 Center => transform.position;
         internal virtual Vector3 Extents => Vector3.zero;
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        internal override Vector3 Center => transform.TransformPoint(center);
         internal override Vector3 Extents => Physics.Extents(transform.rotation, size * 0.5f);
     }
 
@@ -44,8 +42,6 @@ namespace UnityEngine
     public class Collision
     {
         public Vector3 relativeVelocity { get; internal set; }
-        public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit
@@ -107,8 +103,8 @@ namespace UnityEngine
                     else if (entered && ((ra is not null && !ra.isKinematic) || (rb is not null && !rb.isKinematic)))
                     {
                         Vector3 relative = (ra?.velocity ?? Vector3.zero) - (rb?.velocity ?? Vector3.zero);
-                        Send(a, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = b });
-                        Send(b, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = a });
+                        Send(a, "OnCollisionEnter", new Collision { relativeVelocity = relative });
+                        Send(b, "OnCollisionEnter", new Collision { relativeVelocity = relative });
                     }
                 }
             foreach ((Collider a, Collider b) in touching)

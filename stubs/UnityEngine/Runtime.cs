@@ -55,13 +55,13 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         /// <summary>Set by the host: the phone's connection.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string identifier { get; set; } = "com.example.parkinggame";
+        public static string identifier => "com.example.parkinggame";
 
         public static void OpenURL(string url) => Engine.Print("OpenURL: " + url);
 
@@ -75,7 +75,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print(Convert.ToString(message));
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class Gizmos

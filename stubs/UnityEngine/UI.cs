@@ -81,10 +81,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public float value { get; set; }
-    }
+    public class Scrollbar : Selectable { }
 
     public class Toggle : Selectable
     {
@@ -122,7 +119,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData { }
 
-    public enum EventTriggerType { PointerDown, PointerUp }
+    public enum EventTriggerType { PointerDown }
 
     /// <summary>Scene-wired callbacks for pointer events on its object.</summary>
     public class EventTrigger : MonoBehaviour

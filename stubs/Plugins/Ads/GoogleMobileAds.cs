@@ -1,6 +1,5 @@
 // Stand-in for the Google Mobile Ads (AdMob) SDK. No ad is fetched or shown: a loaded ad is ready,
-// showing one prints it and raises the SDK's events in order, and uses it up. A rewarded video
-// rewards 1 unless a test sets NextRewardAmount for the next one.
+// showing one prints it, raises its opening and closed events, and uses it up.
 using System;
 using UnityEngine;
 
@@ -11,7 +10,7 @@ namespace GoogleMobileAds.Api
         public static void Initialize(string appId) => Debug.Log("[AdMob] initialized");
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Top }
 
     public class AdSize
     {
@@ -76,11 +75,8 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("[AdMob] " + kind + " shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            Showing();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
-
-        protected virtual void Showing() { }
     }
 
     public class InterstitialAd : FullScreenAd
@@ -99,26 +95,15 @@ namespace GoogleMobileAds.Api
 
         static RewardBasedVideoAd()
         {
-            Engine.Restarted += () => { instance = null; NextRewardAmount = 1; };
+            Engine.Restarted += () => instance = null;
         }
 
         /// <summary>The SDK's one shared instance (a new one for each start of the game).</summary>
         public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
 
-        /// <summary>The reward of the next rewarded video shown; set by a test, then back to 1.</summary>
-        public static double NextRewardAmount = 1;
-
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
 
         public void LoadAd(AdRequest request, string adUnitId) => Load();
-
-        protected override void Showing()
-        {
-            double amount = NextRewardAmount;
-            NextRewardAmount = 1;
-            OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "Continue", Amount = amount });
-        }
     }
 }

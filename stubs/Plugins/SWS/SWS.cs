@@ -33,12 +33,10 @@ namespace SWS
             }
         }
 
-        /// <summary>Stops for the given seconds; zero or less stops until Resume.</summary>
+        /// <summary>Stops until Resume (the game passes -1, no set time).</summary>
         public void Pause(float seconds)
         {
             paused = true;
-            CancelInvoke();
-            if (seconds > 0) Invoke("Resume", seconds);
         }
 
         public void Resume()
