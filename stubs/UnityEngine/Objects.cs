@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -45,21 +46,18 @@ namespace UnityEngine
         }
 
         /// <summary>The first component of type T on an active object, disabled ones included.</summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] found = FindObjectsOfType<T>();
-            return found.Length > 0 ? found[0] : null;
-        }
+        public static T FindObjectOfType<T>() where T : Object => Found<T>().FirstOrDefault();
 
         /// <summary>Every component of type T on an active object, disabled ones included.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object => Found<T>().ToArray();
+
+        // Lazy, so that FindObjectOfType stops at the first match.
+        static IEnumerable<T> Found<T>() where T : Object
         {
-            List<T> found = new List<T>();
             foreach (GameObject go in Engine.Objects())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is T t) found.Add(t);
-            return found.ToArray();
+                        if (c is T t) yield return t;
         }
     }
 
