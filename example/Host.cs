@@ -133,8 +133,8 @@ public static class Host
             screen.AppendLine("Camera: " + menuCamera.name);
         if (Object.FindObjectOfType<BrakeLight>() is BrakeLight brake)
             screen.AppendLine("BrakeLight " + brake.GetComponent<Renderer>().sharedMaterial.GetColor("_ReflectColor"));
-        if (Object.FindObjectOfType<PoliceCar>() is PoliceCar police && police.objects.Any(point => point.gameObject.activeSelf))
-            screen.AppendLine("Police: " + string.Join(" ", police.objects.Where(point => point.gameObject.activeSelf).Select(point => point.name)));
+        string[] policePoints = Object.FindObjectOfType<PoliceCar>()?.objects.Where(point => point.gameObject.activeSelf).Select(point => point.name).ToArray();
+        if (policePoints?.Length > 0) screen.AppendLine("Police: " + string.Join(" ", policePoints));
         if (GameObject.Find("PoliceIcon") is GameObject icon) screen.AppendLine("Police icon at " + icon.transform.position);
         if (Object.FindObjectOfType<ArrowHighlight>() is ArrowHighlight arrow &&
             arrow.GetComponentsInChildren<SpriteRenderer>(false).FirstOrDefault(piece => piece.color.Equals(Color.yellow)) is SpriteRenderer glow)
