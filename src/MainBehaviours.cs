@@ -70,10 +70,9 @@ public class MainBehaviours : MonoBehaviour
     /// </summary>
     public void CarSelectionInitialize()
     {
-        DataLoader.Instance.InfoText.text = (DataLoader.Instance.CurrentActiveCarIndex + 1) + "- " + DataLoader.Instance.Cars[DataLoader.Instance.CurrentActiveCarIndex].name;
-
         // Starting fetched car
         DataLoader.Instance.CurrentActiveCarIndex = PlayerPrefs.GetInt("Vehicle", 0);
+        DataLoader.Instance.InfoText.text = (DataLoader.Instance.CurrentActiveCarIndex + 1) + "- " + DataLoader.Instance.Cars[DataLoader.Instance.CurrentActiveCarIndex].name;
         // The saved "Vehicle" index defaults to 0 and must be below Cars.Length. CarsLocker then
         // sets the select button to match.
         DataLoader.Instance.Cars[DataLoader.Instance.CurrentActiveCarIndex].SetActive(true);
@@ -256,8 +255,8 @@ public class MainBehaviours : MonoBehaviour
         {
             PlayerPrefs.SetInt("Vehicle", DataLoader.Instance.CurrentActiveCarIndex);
 
-            // The static camera is on only while the car panel is shown; Play and
-            // ModeSelection_Back switch it back.
+            // The static camera is on only while the car panel is shown; Play, ModeSelection_Back
+            // and LevelSelection_Back switch it back.
             DataLoader.Instance.StaticCamera.SetActive(false);
             DataLoader.Instance.DynamicCamera.SetActive(true);
 
@@ -555,6 +554,8 @@ public class MainBehaviours : MonoBehaviour
         {
             DataLoader.Instance.CarSelection.SetActive(true);
             DataLoader.Instance.LevelSelection.SetActive(false);
+            DataLoader.Instance.StaticCamera.SetActive(true);
+            DataLoader.Instance.DynamicCamera.SetActive(false);
 
         }
         else if (!Settings.Instance.UseCarSelection && Settings.Instance.UseModeSelection)

@@ -137,6 +137,14 @@ public class MenuTests : Player
         Do("click Store", "click UnlockAllLevels", "click Close", "click Play", "click Select", "click Career");
         Do("click Back", "click Easy");
         Assert.All(Open(6), Assert.True);
+
+        // Without mode selection, Back from the levels shows the car panel through its camera.
+        Start();
+        Settings.Instance.UseModeSelection = false;
+        Do("click Play", "click Select", "click Back");
+        Assert.True(Showing("CarSelection"));
+        Assert.True(DataLoader.Instance.StaticCamera.activeSelf);
+        Assert.False(DataLoader.Instance.DynamicCamera.activeSelf);
     }
 
     [Fact]
