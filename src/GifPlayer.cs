@@ -16,6 +16,7 @@ public class GifPlayer : MonoBehaviour
     public float Delay=0.5f;
     void OnEnable()
     {
+        StopAllCoroutines();
         StartCoroutine(Player());
 
     }
