@@ -14,9 +14,9 @@ public class Counter : MonoBehaviour {
     /// </summary>
     public void CounterFunction()
     {
-        if (int.Parse(GetComponent<UnityEngine.UI.Text>().text.ToString()) > 0)
+        if (int.Parse(GetComponent<UnityEngine.UI.Text>().text) > 0)
         {
-            int value = int.Parse(GetComponent<UnityEngine.UI.Text>().text.ToString());
+            int value = int.Parse(GetComponent<UnityEngine.UI.Text>().text);
             value -= 1;
             GetComponent<UnityEngine.UI.Text>().text = value.ToString();
         }

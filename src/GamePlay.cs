@@ -611,7 +611,7 @@ public class GamePlay : MonoBehaviour
             // Below 60, time itself is already the seconds value.
             if (time >= 60)
             {
-                if ((time - ((time / 60) * 60) > (9)))
+                if (time - ((time / 60) * 60) > 9)
                 {
                     TimeDisplay.text = "0" + minute + ":" + (time - ((time / 60) * 60));
                 }
